@@ -160,28 +160,44 @@ namespace VeldeNix
 
         public void Convert_EMPDUPE()
         {
-            string full_path="";
-            // A path with no backslash is taken as a bare file name and resolved under the data
-            // folder. Any path containing a backslash, even a relative one such as "sub\file", is
-            // used as given.
-            if (!EMPDUPE_Path.Contains("\\"))
-            { 
-                //Use predefined Lanrito Data Folder if user-provided path is not absolute.
-                full_path = Path.Combine(util.SBR_LanritoDataFolder(),EMPDUPE_Path);
-            }
-            else
+            try
             {
-                full_path = EMPDUPE_Path;
+                string full_path="";
+                // A path with no backslash is taken as a bare file name and resolved under the data
+                // folder. Any path containing a backslash, even a relative one such as "sub\file", is
+                // used as given.
+                if (!EMPDUPE_Path.Contains("\\"))
+                { 
+                    //Use predefined Lanrito Data Folder if user-provided path is not absolute.
+                    full_path = Path.Combine(util.SBR_LanritoDataFolder(),EMPDUPE_Path);
+                }
+                else
+                {
+                    full_path = EMPDUPE_Path;
+                }
+                Convert_EMPDUPE c = new Convert_EMPDUPE();
+                c.CreatePaymentSummaryInstance(MessageType,full_path);
             }
-            Convert_EMPDUPE c = new Convert_EMPDUPE();
-            c.CreatePaymentSummaryInstance(MessageType,full_path);
+            catch (Exception ex)
+            {
+                LogError("Convert_EMPDUPE", ex);
+                throw;
+            }
         }
 
         public void Send()
         {
             // Processes whatever is queued in the outbox, using the selected credential alias and
             // the Password property.
-            util.SBR_Process_Outbox(Credential, Password);
+            try
+            {
+                util.SBR_Process_Outbox(Credential, Password);
+            }
+            catch (Exception ex)
+            {
+                LogError("Send", ex);
+                throw;
+            }
         }
 
         public SBRCredential[] GetCredentials()

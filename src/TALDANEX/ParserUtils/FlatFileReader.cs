@@ -179,8 +179,9 @@ namespace TALDANEX.ParserUtils
                     _currentLine = new string(_buffer);
                 }
 
-                // If no more lines, close the file and return false
-                if (_currentLine == null || _currentLine == new string('\0', _recordLength))
+                // If no more lines, close the file and return false: in line mode only the end of
+                // the file (null) ends it, so an empty line is passed over by the loop below.
+                if (_currentLine == null || (_recordLength > 0 && _currentLine == new string('\0', _recordLength)))
                 {
                     // The reader is closed on reaching the end, so a later call to ParseLine
                     // throws ObjectDisposedException.
