@@ -39,7 +39,7 @@ namespace Abr.SecurityTokenManager
             if (now < certificate.NotBefore || now > certificate.NotAfter)
                 throw new STMFaultException("CertificateNotValid", string.Format(CultureInfo.InvariantCulture,
                                                 "The credential is valid from {0:yyyy-MM-dd} to {1:yyyy-MM-dd} only.",
-                                                certificate.NotBefore, certificate.NotAfter),
+                                                certificate.NotBefore.ToUniversalTime(), certificate.NotAfter.ToUniversalTime()),
                                             "Renew the credential and send again.");
 
             return certificate.Thumbprint + "/" + now.AddMinutes(30).ToString("o", CultureInfo.InvariantCulture);

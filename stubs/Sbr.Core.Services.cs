@@ -39,12 +39,12 @@ namespace Sbr.Core.Services
         /// <summary>
         /// The message types the gateway accepts.
         /// </summary>
-        public static readonly string[] MessageTypes = { "ps.0003.prelodge.request", "ps.0003.lodge.request" };
+        private static readonly string[] MessageTypes = { "ps.0003.prelodge.request", "ps.0003.lodge.request" };
 
         /// <summary>
         /// The identifier scheme of a payee's context.
         /// </summary>
-        public const string TfnScheme = "http://www.ato.gov.au/tfn";
+        private const string TfnScheme = "http://www.ato.gov.au/tfn";
 
         private const string XbrliNamespace = "http://www.xbrl.org/2003/instance";
 

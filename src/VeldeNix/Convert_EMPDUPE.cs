@@ -73,7 +73,7 @@ namespace VeldeNix
                 while (reader.ParseLine())
                 {
                     string line = reader.CurrentLine;
-                    string kind = RecordKinds.Keys.FirstOrDefault(k => line.Length > 3 && line.Substring(3).StartsWith(k));
+                    string kind = RecordKinds.Keys.FirstOrDefault(k => line.Length > 3 && line.Substring(3).StartsWith(k, StringComparison.Ordinal));
                     if (kind == null)
                         continue;
 

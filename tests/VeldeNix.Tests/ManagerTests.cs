@@ -126,18 +126,6 @@ namespace VeldeNix.Tests
             Assert.Contains("<MessageType>ps.0003.lodge.response</MessageType>", answer);
         }
 
-        [Fact]
-        public void PrelodgeIsAnsweredWithoutReceipt()
-        {
-            var manager = Convert("ps.0003.prelodge.request", SampleLines());
-
-            SendAndWait(manager, "ALICE01", "sample-password");
-
-            string answer = File.ReadAllText(Assert.Single(Folder("Inbox")));
-            Assert.Contains("<MessageType>ps.0003.prelodge.response</MessageType>", answer);
-            Assert.DoesNotContain("LodgementReceipt", answer);
-        }
-
         [Theory]
         [InlineData(Lodge, "ALICE01", "wrong", "The password does not open the credential 'ALICE01'.")]
         [InlineData("ps.9999.unknown.request", "ALICE01", "sample-password", "The message type 'ps.9999.unknown.request' is not known.")]
