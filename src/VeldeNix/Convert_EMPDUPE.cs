@@ -37,8 +37,8 @@ namespace VeldeNix
         /// <summary>
         /// The identifier schemes of the payer's (ABN) and the payees' (TFN) contexts.
         /// </summary>
-        public const string AbnScheme = "http://www.ato.gov.au/abn";
-        public const string TfnScheme = "http://www.ato.gov.au/tfn";
+        private const string AbnScheme = "http://www.ato.gov.au/abn";
+        private const string TfnScheme = "http://www.ato.gov.au/tfn";
 
         /// <summary>
         /// The record class of each record identifier, the text after the 3-character record

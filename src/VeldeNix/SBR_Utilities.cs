@@ -31,7 +31,7 @@ namespace SBR
         /// <summary>
         /// The agency that payment summary reports are lodged with.
         /// </summary>
-        public const string AgencyIdentifier = "ATO";
+        private const string AgencyIdentifier = "ATO";
 
         /// <summary>
         /// The keystore, opened when first needed.
