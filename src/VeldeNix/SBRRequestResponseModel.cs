@@ -132,6 +132,7 @@ namespace VeldeNix
                     return;
 
                 _request = value;
+                this.OnPropertyChanged("Request");
             }
         }
 
@@ -167,6 +168,7 @@ namespace VeldeNix
 
                 // Shows the message tab for a normal response.
                 this.ResponseDetailsSelectedTabIndex = (int) ResponseDetailsTab.Message;
+                this.OnPropertyChanged("Response");
             }
         }
 
@@ -197,6 +199,8 @@ namespace VeldeNix
                     this.HasFaultException = false;
                     this.ResponseDetailsSelectedTabIndex = (int) ResponseDetailsTab.Exception;
                 }
+
+                this.OnPropertyChanged("Exception");
             }
         }
 
@@ -227,6 +231,7 @@ namespace VeldeNix
                     return;
 
                 _isSelected = value;
+                this.OnPropertyChanged("IsSelected");
             }
         }
 
@@ -242,6 +247,7 @@ namespace VeldeNix
                     return;
 
                 _timeCompleted = value;
+                this.OnPropertyChanged("TimeCompleted");
             }
         }
 
@@ -257,6 +263,7 @@ namespace VeldeNix
                     return;
 
                 _timeSubmitted = value;
+                this.OnPropertyChanged("TimeSubmitted");
             }
         }
 
@@ -272,6 +279,8 @@ namespace VeldeNix
                     return;
 
                 _isResponseOutstanding = value;
+                this.OnPropertyChanged("IsResponseOutstanding");
+                this.OnPropertyChanged("IsNotResponseOutstanding");
             }
         }
 
@@ -295,6 +304,7 @@ namespace VeldeNix
                     return;
 
                 _isQueued = value;
+                this.OnPropertyChanged("IsQueued");
             }
         }
 
@@ -331,6 +341,7 @@ namespace VeldeNix
                 this.Details =
                     "Retry at: " + this.TimeRescheduled.ToLocalTime().ToString("dd/MM/yyyy hh:mm:ss tt",
                                                                                CultureInfo.CurrentCulture);
+                this.OnPropertyChanged("TimeRescheduled");
             }
         }
 
@@ -375,6 +386,7 @@ namespace VeldeNix
                     return;
 
                 _status = value;
+                this.OnPropertyChanged("Status");
             }
         }
 
@@ -425,6 +437,7 @@ namespace VeldeNix
                     return;
 
                 _details = value;
+                this.OnPropertyChanged("Details");
             }
         }
 

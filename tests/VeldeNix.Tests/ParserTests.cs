@@ -55,6 +55,10 @@ namespace VeldeNix.Tests
             var record = new Reversed { A = "AB", B = "X", PaddingChar = '.' };
 
             Assert.Equal("AB...X..", record.ToString());
+
+            // A value longer than its field is cut to the field's width.
+            record.A = "ABCDEFG";
+            Assert.Equal("ABCDEX..", record.ToString());
         }
 
         [Fact]
@@ -69,7 +73,7 @@ namespace VeldeNix.Tests
             Assert.True(reader.ParseLine());
             Assert.Equal("BBBB", reader.CurrentLine);
             Assert.True(reader.ParseLine());
-            Assert.Equal("CC\0\0", reader.CurrentLine);
+            Assert.Equal("CC", reader.CurrentLine);
             Assert.False(reader.ParseLine());
             Assert.Equal(string.Empty, reader.CurrentLine);
             Assert.Throws<ObjectDisposedException>(() => reader.ParseLine());

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Xml;
@@ -26,10 +27,13 @@ namespace VeldeNix.Tests
         public void RequestStateFollowsSubmitRescheduleExceptionAndCompletion()
         {
             var model = new SBRRequestResponseModel(new Request("ps.0003.lodge.request", "ATO", Document()));
+            var changed = new HashSet<string>();
+            model.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
             Assert.False(model.HasBeenSent);
             Assert.True(model.HasNoExceptions);
 
             model.RequestSubmitted();
+            Assert.Superset(new HashSet<string> { "Details", "Status", "IsResponseOutstanding", "IsNotResponseOutstanding" }, changed);
             Assert.Equal(1, model.TimesSent);
             Assert.True(model.IsResponseOutstanding);
             Assert.Equal("Outstanding", model.Details);
@@ -39,6 +43,7 @@ namespace VeldeNix.Tests
             model.TimeRescheduled = DateTime.UtcNow.AddMinutes(5);
             Assert.True(model.IsQueued);
             Assert.StartsWith("Retry at: ", model.Details);
+            Assert.Contains("TimeRescheduled", changed);
 
             model.Exception = new SBRExceptionModel(new InvalidOperationException("down"));
             Assert.True(model.HasException);

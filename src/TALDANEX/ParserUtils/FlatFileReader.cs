@@ -172,11 +172,10 @@ namespace TALDANEX.ParserUtils
                     // of separator between the lines or not. This method supports both.
                     _buffer = new char[_recordLength];
                     // Characters are taken verbatim, so any separator between records must be
-                    // counted in recordLength and will appear in CurrentLine. A fresh buffer is
-                    // all '\0', so a read at end of file leaves it that way and it matches the end
-                    // test below.
-                    _reader.Read(_buffer, 0, _recordLength);
-                    _currentLine = new string(_buffer);
+                    // counted in recordLength and will appear in CurrentLine. A last record that
+                    // is cut short keeps only the characters read; nothing read is the end.
+                    int read = _reader.Read(_buffer, 0, _recordLength);
+                    _currentLine = read == 0 ? null : new string(_buffer, 0, read);
                 }
 
                 // If no more lines, close the file and return false: in line mode only the end of

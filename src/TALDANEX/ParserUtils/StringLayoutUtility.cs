@@ -210,11 +210,15 @@ namespace TALDANEX.ParserUtils
                         {
                             suffix = result.Substring(sla.EndPosition + 1);
                         }
-                        // Short values are padded to the field width.
+                        // Short values are padded to the field width, long ones cut to it.
                         if (fieldValue.Length < ((sla.EndPosition - sla.StartPosition) + 1))
                         {
                             fieldValue =
                                 fieldValue.PadRight((sla.EndPosition - sla.StartPosition) + 1, PaddingChar);
+                        }
+                        else
+                        {
+                            fieldValue = fieldValue.Substring(0, (sla.EndPosition - sla.StartPosition) + 1);
                         }
 
                         // E.g. field A at (0, 4) = "AB" and field B at (5, 7) = "X" build "AB   X
