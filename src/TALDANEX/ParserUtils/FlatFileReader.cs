@@ -178,9 +178,9 @@ namespace TALDANEX.ParserUtils
                     _currentLine = read == 0 ? null : new string(_buffer, 0, read);
                 }
 
-                // If no more lines, close the file and return false: in line mode only the end of
+                // If no more lines, close the file and return false: in both modes only the end of
                 // the file (null) ends it, so an empty line is passed over by the loop below.
-                if (_currentLine == null || (_recordLength > 0 && _currentLine == new string('\0', _recordLength)))
+                if (_currentLine == null)
                 {
                     // The reader is closed on reaching the end, so a later call to ParseLine
                     // throws ObjectDisposedException.
