@@ -93,8 +93,7 @@ namespace VeldeNix
         {
             get
             {
-                DateTime? afterTime;
-                afterTime = null;
+                DateTime? afterTime = null;
 
                 // Only SBRUnavailableException carries a retry time. Every other SBR exception
                 // gives null.
