@@ -63,8 +63,7 @@ namespace VeldeNix
                 {
                     // Matching is case-insensitive, so "Verbose" and "VERBOSE" both select
                     // verbose.
-                    string lvl = value.ToLower();
-                    switch (lvl)
+                    switch (value.ToLower())
                     {
                         case "verbose":
                             level = LogThis.eloglevel.verbose;
@@ -88,8 +87,7 @@ namespace VeldeNix
 
             // The log is written under the user's temp folder, starts a new file each day, and has
             // no size quota.
-            string tp = Path.GetTempPath();
-            LogThis.Log.UseSensibleDefaults("LanriTo", tp, level);
+            LogThis.Log.UseSensibleDefaults("LanriTo", Path.GetTempPath(), level);
             LogThis.Log.LogLevel = level;
             LogThis.Log.LogPeriod = LogThis.elogperiod.day;
             LogThis.Log.LogQuotaFormat = LogThis.elogquotaformat.no_restriction;
